@@ -76,13 +76,14 @@ public class MathGameController : MonoBehaviour {
 		if(runnerGameState == 1) {
 			operationDisplay.disableDisplay = true;
 		} else if(runnerGameState == 2) {
-			if(gameState != 2) {
+			operationDisplay.disableDisplay = false;
+			// Resuming from the pause (4) carries on the same session.
+			if(gameState != 2 && gameState != 4) {
 				// The new session's ID is one past the most recent stored ID.
 				session = new TrainerSession(trainerDB.MostRecentSessionID() + 1, DateTime.Now.ToFileTime());
 				eSenseValues = new UnityScript.Lang.Array();
 				problemEvents = new UnityScript.Lang.Array();
 				
-				operationDisplay.disableDisplay = false;
 				GenerateNewProblem();
 				
 				// Samples attention once a second, starting one second after play begins.
