@@ -43,7 +43,13 @@ namespace UnityEngine
 		internal static bool Draw(string line, string text = null)
 		{
 			Engine.drawing.Add(line);
-			if (text == null || Engine.click != text.Trim()) return false;
+			return text != null && Clicked(text);
+		}
+
+		/// <summary>True, once, when the typed click names this text, spaces at its ends aside.</summary>
+		internal static bool Clicked(string text)
+		{
+			if (Engine.click != text.Trim()) return false;
 			Engine.click = null;
 			return true;
 		}
@@ -109,11 +115,8 @@ namespace UnityEngine
 
 		public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options)
 		{
-			int clicked = System.Array.FindIndex(texts, t => Engine.click == t.Trim());
-			if (clicked >= 0) {
-				selected = clicked;
-				Engine.click = null;
-			}
+			int clicked = System.Array.FindIndex(texts, GUI.Clicked);
+			if (clicked >= 0) selected = clicked;
 			GUI.Draw("grid " + string.Join(" ", texts.Select((t, i) => i == selected ? "[" + t + "]" : t)));
 			return selected;
 		}
