@@ -53,6 +53,8 @@ public class RuleTests : Play
 	public void AnswerKeepsThreeDigitsAndBackspaceDropsTheLast()
 	{
 		StartGame();
+		// A three-digit answer would wait for a third digit after the backspace.
+		while (Answer().Length > 2) Run(Keys(Answer()), "wait 0.2");
 		MathGameController game = Find<MathGameController>("Game");
 		foreach (int digit in new[] { 1, 2, 3, 4 }) game.AddDigit(digit);
 		Run("press backspace");

@@ -83,6 +83,8 @@ public class MathGameController : MonoBehaviour {
 				session = new TrainerSession(trainerDB.MostRecentSessionID() + 1, DateTime.Now.ToFileTime());
 				eSenseValues = new UnityScript.Lang.Array();
 				problemEvents = new UnityScript.Lang.Array();
+				// Digits typed before play are dropped.
+				enteredAnswer = string.Empty;
 				
 				GenerateNewProblem();
 				
@@ -111,10 +113,10 @@ public class MathGameController : MonoBehaviour {
 		
 		// try and solve the equation
 		if(mathState == UNSOLVED) {
-			// A shorter prefix stays unsolved. For desired "12", "1" waits, "12" is correct (only
-			// during play) and "13" is incorrect.
+			// Judged only during play. A shorter prefix stays unsolved. For desired "12", "1" waits,
+			// "12" is correct and "13" is incorrect.
 			if(enteredAnswer == desiredAnswer && gameState == 2) mathState = SOLVED_CORRECT;
-			else if(enteredAnswer.Length > desiredAnswer.Length || (enteredAnswer.Length == desiredAnswer.Length && enteredAnswer != desiredAnswer)) mathState = SOLVED_INCORRECT;
+			else if(gameState == 2 && (enteredAnswer.Length > desiredAnswer.Length || (enteredAnswer.Length == desiredAnswer.Length && enteredAnswer != desiredAnswer))) mathState = SOLVED_INCORRECT;
 		} else if(mathState == SOLVED_CORRECT) {
 			session.numCorrect++;
 			problemEvents.Add(new ProblemEvent(operand1, operand2, @operator, Convert.ToInt32(enteredAnswer), gameRunner.GetGameTime()));

@@ -43,7 +43,7 @@ public class StatisticsController : MonoBehaviour
 	
 	public bool IsComplete()
 	{
-		return !sessionFinish.Equals(0);
+		return sessionFinish != DateTime.FromFileTime(0);
 	}
 	
 	public void DeleteCurrentSession()
