@@ -86,10 +86,8 @@ public class JobTests : Play
 	[Fact]
 	public void GameIsPlayedSavedAndContinuesToStatistics()
 	{
-		Attach("COM3", "70 0\n");
-		Start();
 		// Digits typed before play and in the countdown are not judged.
-		Run("wait 0.1", "click New Game", "press 5", "click Start", "press 5", "wait 3.1");
+		StartGame("press 5");
 		PlayOut(2, 1);
 		Assert.Matches(@"texture attention-bar \(775, 40, 1(39\.9|40)", Screen);
 		TrainerSession saved = Database.GetSession(1);

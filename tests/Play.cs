@@ -51,12 +51,12 @@ public abstract class Play : IDisposable
 	/// <summary>The answer with its last digit changed: a wrong answer of the right length.</summary>
 	protected static string Wrong(string answer) { return answer.Substring(0, answer.Length - 1) + (answer[answer.Length - 1] == '9' ? '8' : '9'); }
 
-	/// <summary>From a fresh start with a headset on COM3: the main menu, New Game, Start, and the countdown.</summary>
-	protected void StartGame(string readings = "70 0\n")
+	/// <summary>From a fresh start with a headset on COM3: the main menu, New Game, Start, and the countdown, with the command given run before Start and in the countdown.</summary>
+	protected void StartGame(string beforePlay = "")
 	{
-		Attach("COM3", readings);
+		Attach("COM3", "70 0\n");
 		Start();
-		Run("wait 0.1", "click New Game", "click Start", "wait 3.1");
+		Run("wait 0.1", "click New Game", beforePlay, "click Start", beforePlay, "wait 3.1");
 	}
 
 	/// <summary>Answers right, then wrong, then plays on to the end of the 30 s.</summary>
