@@ -34,12 +34,12 @@ public class GraphDisplay : MonoBehaviour
 	public void Update() {
 		// Spreads the points evenly so the first sits at the left edge and the last at the right;
 		// width 300 with 31 values gives 10 px per step.
-		float segmentWidth = (position.width + 0) / (dataValues.Length - 1f);
+		float segmentWidth = position.width / (dataValues.Length - 1f);
 		line.SetVertexCount(dataValues.Length);
 		for (int i = 0; i < dataValues.Length; i++) {
 			// GUI y runs down and screen y runs up, so the rect is flipped; a value of 50 with
 			// maxValue 100 lands halfway up. Points sit 5 units in front of the camera.
-			Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(this.position.x + 0 + (segmentWidth*i), Screen.height - this.position.y - this.position.height + (dataValues[i]/maxValue)*this.position.height, 5));
+			Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(this.position.x + (segmentWidth*i), Screen.height - this.position.y - this.position.height + (dataValues[i]/maxValue)*this.position.height, 5));
 			line.SetPosition(i, position);
 		}
 	}

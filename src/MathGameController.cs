@@ -150,7 +150,7 @@ public class MathGameController : MonoBehaviour {
 	}
 	
 	public void LogHeadsetValue() {
-		eSenseValues.Add(new ThinkGearEvent(0, ((int)ThinkGearEx.attention), gameRunner.GetGameTime()));
+		eSenseValues.Add(new ThinkGearEvent(0, (int)ThinkGearEx.attention, gameRunner.GetGameTime()));
 	}
 	
 	public void GenerateNewProblem() {
@@ -184,27 +184,25 @@ public class MathGameController : MonoBehaviour {
 	
 	public void GenerateOperands() { 
 		// The integer overload excludes the maximum, so operands run from 1 to 12.
-		operand1 = Convert.ToInt32(UnityEngine.Random.Range(1, 13));
-		operand2 = Convert.ToInt32(UnityEngine.Random.Range(1, 13));
+		operand1 = UnityEngine.Random.Range(1, 13);
+		operand2 = UnityEngine.Random.Range(1, 13);
 	}
 	
 	public void GenerateOperator() {
 		// Yields 0 to 2, which are the SUBTRACT, ADD and MULTIPLY codes.
-		@operator = Convert.ToInt32(UnityEngine.Random.Range(0, 3));
+		@operator = UnityEngine.Random.Range(0, 3);
 	}
 	
 	public void RemoveDigit() {
 		if(string.IsNullOrEmpty(enteredAnswer)) return;
 		// Drops the last digit by integer division, e.g. "123" becomes "12" and "5" becomes empty.
-		int tmpRemove = Convert.ToInt32(enteredAnswer);
-		tmpRemove = tmpRemove / 10;
+		int tmpRemove = Convert.ToInt32(enteredAnswer) / 10;
 		
 		enteredAnswer = tmpRemove != 0 ? tmpRemove.ToString() : string.Empty;
 	}
 	
 	public void AddDigit(int i) {
-		string tmpAnswer = enteredAnswer;
-		tmpAnswer = tmpAnswer.Insert(tmpAnswer.Length, i.ToString());
+		string tmpAnswer = enteredAnswer + i;
 		
 		// Keeps at most three digits, dropping the oldest: "123" plus 4 gives "234". The largest
 		// answer, 12 * 12 = 144, fits.

@@ -85,8 +85,8 @@ public class MathGameGUI : MonoBehaviour
 		GUI.EndGroup();
 	}
 	
-	public void DrawLabel(object labelName)
+	public void DrawLabel(string labelName)
 	{
-		GUI.Label(labelRect, Convert.ToString(labelName), headerStyle);
+		GUI.Label(labelRect, labelName, headerStyle);
 	}
 }

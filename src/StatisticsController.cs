@@ -54,7 +54,7 @@ public class StatisticsController : MonoBehaviour
 	
 	public void LoadPrevious()
 	{
-		this.offset = (int)Mathf.Clamp(this.offset + 1, 0, trainerDB.sessionIDs.Count - 1);
+		this.offset = Mathf.Clamp(this.offset + 1, 0, trainerDB.sessionIDs.Count - 1);
 		LoadWithOffset(offset);
 	}
 	
@@ -76,7 +76,7 @@ public class StatisticsController : MonoBehaviour
 	{
 		// Offset counts back from the newest session. 0 is the last entry in sessionIDs and Count
 		// - 1 is the first, so offset must stay within 0 to Count - 1.
-		this.sessionID = (int)this.trainerDB.sessionIDs[this.trainerDB.sessionIDs.Count - 1 - offset];
+		this.sessionID = this.trainerDB.sessionIDs[this.trainerDB.sessionIDs.Count - 1 - offset];
 		LoadData(this.sessionID);
 	}
 	
@@ -99,8 +99,8 @@ public class StatisticsController : MonoBehaviour
 		this.incorrect = session.numIncorrect;
 		this.numProblems = session.numProblems;
         // Stored times are Windows file times, converted to local time.
-        this.sessionStart = DateTime.FromFileTime((long)session.startedAt);
-        this.sessionFinish = DateTime.FromFileTime((long)session.endedAt);
+        this.sessionStart = DateTime.FromFileTime(session.startedAt);
+        this.sessionFinish = DateTime.FromFileTime(session.endedAt);
 
         this.problemEvents = session.problemEvents;
 		

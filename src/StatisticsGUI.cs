@@ -181,7 +181,7 @@ public class StatisticsGUI : MonoBehaviour
 			GUILayout.Label(labels[i], labelStyle);
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical(GUILayout.Width(190));
-			GUILayout.Label(values[i].ToString(), labelValueStyle);
+			GUILayout.Label(values[i], labelValueStyle);
 			GUILayout.EndVertical();
 			GUILayout.EndHorizontal();
 		}

@@ -128,7 +128,7 @@ public class ThinkGearGUI : MonoBehaviour {
 					GUILayout.EndVertical();
 					GUILayout.BeginVertical();
 						// The limit of 2 characters allows ports COM1 to COM99.
-						comPortIndex = GUILayout.TextField(comPortIndex + "", 2, GUILayout.Width(25));
+						comPortIndex = GUILayout.TextField(comPortIndex, 2, GUILayout.Width(25));
 					GUILayout.EndVertical();
 					GUILayout.BeginVertical();
 						enablePortScan = GUILayout.Toggle(enablePortScan, " Scan ports");
