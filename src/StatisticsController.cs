@@ -120,6 +120,4 @@ public class StatisticsController : MonoBehaviour
         // = 140.
         this.score = (this.correct * this.correct) * (100 - this.averageAttention / 2) / 50;
 	}
-
-	public void Main() {}
 }
