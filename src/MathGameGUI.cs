@@ -65,7 +65,7 @@ public class MathGameGUI : MonoBehaviour
 		switch (currentState) {
 			case 1:
 				// Three second countdown; after 0.4 s, ceil(2.6) shows "Starting in 3".
-				DrawLabel("Starting in " + Mathf.CeilToInt(3f - gameRunner.GetCountdownTime()));
+				DrawLabel("Starting in " + Mathf.CeilToInt(gameRunner.countdownLength - gameRunner.GetCountdownTime()));
 				break;
 			case 3: 
 				DrawLabel("You've finished!\n\nLet's take a look at your results.");
